@@ -72,6 +72,7 @@ public class Host
         Paths.ConfigPath = Directory.CreateTempSubdirectory("emblem").FullName;
         File.WriteAllText(Path.Combine(Paths.ConfigPath, metadata.GUID + ".cfg"), config);
         new GameObject("BepInEx_Manager").AddComponent<EmblemPlugin>();
+        Directory.Delete(Paths.ConfigPath, true); // read when the plug-in was made
         SceneManager.LoadScene("MainMenu");
     }
 
