@@ -446,10 +446,8 @@ public partial class SubMenuColor
             return;
         }
         DynamicColorManager.Instance.SubMenuColors = this;
-        var targetPath = "MenuContainer/LobbyList/ListPanel/Scroll View/Viewport/Content";
-        DynamicColorManager.Instance.AttachObserver(targetPath, this);
-        var targetPath2 = "MenuContainer/LobbyHostSettings/ChallengeLeaderboard/LobbyList (1)/ListPanel/Scroll View/Viewport/Content/";
-        DynamicColorManager.Instance.AttachObserver(targetPath2, this);
+        DynamicColorManager.Instance.AttachObserver("MenuContainer/LobbyList/ListPanel/Scroll View/Viewport/Content", this);
+        DynamicColorManager.Instance.AttachObserver("MenuContainer/LobbyHostSettings/ChallengeLeaderboard/LobbyList (1)/ListPanel/Scroll View/Viewport/Content/", this);
     }
 
     public static void SetColor(UIPath uiPath, Color color)
